@@ -33,7 +33,7 @@ public class ActDead : BaseAction
         {
             // Edge test: both sides are needed; with only the first check the panel would reopen
             // and the log resend every frame past 0.58.
-            if (m_info.normalizedTime > 0.58f && lastTime < 0.58f)
+            if (m_info.normalizedTime >= 0.58f && lastTime < 0.58f)
             {
                 RevivePanel.SetOpenSelf();
                 LAldenia.Instance.logSender.sendPlayLog(false, GameManager.instance.reviveTimes, GameManager.instance.GetRunDistance(), GameManager.instance.GetScore(), (int)GameManager.instance.gameLastTime,UImgr.instance.gotCoinThinsLevel);

@@ -10,6 +10,27 @@ using Mono.Xml;
 using System.Security;
 using UnityEngine;
 
+public class PlayerProperty : BaseProperty
+{
+    //角色id
+    public int playerId;
+
+    //角色名字
+    public string playerName;
+
+    //角色战力值
+    public List<int> playerPower = new List<int>();
+
+    //角色血量
+    public List<int> maxHp = new List<int>();
+
+    //角色攻击力
+    public List<int> damage = new List<int>();
+
+    //技能持续时间
+    public float skillLastTime;
+}
+
 /// <summary>
 ///  创建时间:2015/10/25; 功能说明:角色属性数据
 /// </summary>
@@ -248,9 +269,7 @@ public class PlayerDataMgr : MonoBehaviour
     {
         int curGrade = GetPlayerCurGrade(playerid);
 
-        // Grade comes from playerid but the damage list comes from curTempPlayerId's data, so both
-        // ids must match to stay consistent.
-        return PlayerDataMgr.instance.GetCurPlayerData().damage[0] + PlayerDataMgr.instance.GetCurPlayerData().damage[1]*curGrade;
+        return allPlayerProperties[playerid].damage[0] + allPlayerProperties[playerid].damage[1]*curGrade;
 
 
     }

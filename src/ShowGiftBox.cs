@@ -149,3 +149,18 @@ public class ShowGiftBox : MonoBehaviour {
         return GiftType.None;
     }
 }
+
+// 礼包种类, also the index of its box on a panel
+public enum GiftType
+{
+    None,
+    VipGift,
+    PackageGift,
+    OneYuanGift
+}
+
+// 弹出礼包的界面
+public enum GiftPath
+{
+    RevivePanel = 1
+}

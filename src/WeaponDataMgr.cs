@@ -102,9 +102,7 @@ public class WeaponDataMgr : MonoBehaviour
             string[] spliteStrings3 = _tempData.Split(',');
             for (int i = 0; i < spliteStrings3.Length; i++)
             {
-                // Values are parsed as int before being stored as float, so decimal entries would
-                // fail to parse.
-                thisWeaponProperty.reduceSkillTime.Add(int.Parse(spliteStrings3[i]));
+                thisWeaponProperty.reduceSkillTime.Add(float.Parse(spliteStrings3[i]));
             }
 
             allWeaponProperties.Add(thisWeaponProperty.weaponId, thisWeaponProperty);

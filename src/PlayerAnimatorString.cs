@@ -1,0 +1,5 @@
+// Animator parameter names.
+public static class PlayerAnimatorString
+{
+    public const string RoleI = "RoleI";
+}
