@@ -248,7 +248,7 @@ public static class GameScene
         }
         foreach (GameObject box in revivePanel.giftBoxes)
         {
-            if (box != null && box.activeSelf)
+            if (box != null && box.activeSelf && revivePanel.gameObject.activeSelf)
             {
                 open.Add(box.name);
             }

@@ -7,7 +7,7 @@ public class RevivePanel : MonoBehaviour
 {
     private static RevivePanel instance;
 
-    // 按GiftType排列的礼包, 0 (None) is never shown
+    // 按GiftType排列的礼包, 0 (None) holds no box
     public GameObject[] giftBoxes;
 
     void Awake()
@@ -19,9 +19,9 @@ public class RevivePanel : MonoBehaviour
     {
         instance.gameObject.SetActive(true);
         GiftType gift = ShowGiftBox.instance.GetGiftAutoShow(GiftPath.RevivePanel);
-        if (gift != GiftType.None)
+        for (int i = 0; i < instance.giftBoxes.Length; i++)
         {
-            GameHelper.SetActiveSafely(instance.giftBoxes[(int)gift], true);
+            GameHelper.SetActiveSafely(instance.giftBoxes[i], i == (int)gift);
         }
     }
 

@@ -140,8 +140,12 @@ public class GameScriptTests
             Play("frames 1", "hit 500", "frames 40");
             Assert.True(GameScene.revivePanel.giftBoxes[(int)GiftType.VipGift].activeSelf);
             Assert.False(GameScene.revivePanel.giftBoxes[(int)GiftType.PackageGift].activeSelf);
-            Assert.Equal(GiftType.PackageGift, ShowGiftBox.instance.GetGiftAutoShow(GiftPath.RevivePanel));
-            Assert.Equal(GiftType.None, ShowGiftBox.instance.GetGiftAutoShow(GiftPath.RevivePanel));
+            Play("revive", "frames 5");
+            Assert.EndsWith("open=-", GameScene.Status());
+            Play("hit 500", "frames 40");
+            Assert.EndsWith("open=RevivePanel,PackageGift", GameScene.Status());
+            Play("revive", "frames 5", "hit 500", "frames 40");
+            Assert.EndsWith("open=RevivePanel", GameScene.Status());
         });
         GameScene.Build();
         Assert.Equal(GiftType.None, ShowGiftBox.instance.GetGiftAutoShow(GiftPath.RevivePanel));
