@@ -48,7 +48,7 @@ public class WeaponDataMgr : MonoBehaviour
 
     private void Start()
     {
-        SetLoadPetProperty();
+        SetLoadWeaponProperty();
         SetInitInfo();
     }
 
@@ -71,7 +71,7 @@ public class WeaponDataMgr : MonoBehaviour
     /// <summary>
     /// 创建时间:2015/11/19; 功能说明:设置读取武器属性xml表
     /// </summary>
-    private void SetLoadPetProperty()
+    private void SetLoadWeaponProperty()
     {
         allWeaponProperties.Clear();
         var parser = new SecurityParser();

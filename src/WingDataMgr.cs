@@ -65,7 +65,7 @@ public class WingDataMgr : MonoBehaviour
     {
 
 
-        SetLoadPetProperty();
+        SetLoadWingProperty();
 
         // Assumes wing ids run 0 to Count-1; Add throws if two wings share an itemId.
         for (int i = 0; i < allWingProperties.Count; i++)
@@ -81,7 +81,7 @@ public class WingDataMgr : MonoBehaviour
     /// <summary>
     /// 创建时间:2015/11/19; 功能说明:设置读取翅膀属性xml表
     /// </summary>
-    private void SetLoadPetProperty()
+    private void SetLoadWingProperty()
     {
         allWingProperties.Clear();
         var parser = new SecurityParser();
