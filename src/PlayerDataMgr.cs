@@ -107,31 +107,31 @@ public class PlayerDataMgr : MonoBehaviour
         // The resource at data/PlayerProperty must exist; if Resources.Load returns null, ToString
         // throws here.
         parser.LoadXml(Resources.Load(path).ToString());
-        var SecurityElement = parser.ToXml();
-        foreach (SecurityElement se in SecurityElement.Children)
+        var rootElement = parser.ToXml();
+        foreach (SecurityElement se in rootElement.Children)
         {
             var thisPlayerProperty = new PlayerProperty();
             thisPlayerProperty.itemId = int.Parse(se.SearchForTextOfTag("itemId"));
             thisPlayerProperty.playerId = int.Parse(se.SearchForTextOfTag("playerId"));
             thisPlayerProperty.playerName = se.SearchForTextOfTag("playerName");
-            string _tempPowers = se.SearchForTextOfTag("playerPower");
+            string _tempData = se.SearchForTextOfTag("playerPower");
             // Each stat is a comma list read as a base value then a per-level step, e.g. "100,20"
             // gives 100 + 20 * grade.
-            string[] spliteStrings1 = _tempPowers.Split(',');
+            string[] spliteStrings1 = _tempData.Split(',');
             for (int i = 0; i < spliteStrings1.Length; i++)
             {
                 thisPlayerProperty.playerPower.Add(int.Parse(spliteStrings1[i]));
             }
 
-            _tempPowers = se.SearchForTextOfTag("maxHp");
-            string[] spliteStrings2 = _tempPowers.Split(',');
+            _tempData = se.SearchForTextOfTag("maxHp");
+            string[] spliteStrings2 = _tempData.Split(',');
             for (int i = 0; i < spliteStrings2.Length; i++)
             {
                 thisPlayerProperty.maxHp.Add(int.Parse(spliteStrings2[i]));
             }
 
-            _tempPowers = se.SearchForTextOfTag("damage");
-            string[] spliteStrings3 = _tempPowers.Split(',');
+            _tempData = se.SearchForTextOfTag("damage");
+            string[] spliteStrings3 = _tempData.Split(',');
             for (int i = 0; i < spliteStrings3.Length; i++)
             {
                 thisPlayerProperty.damage.Add(int.Parse(spliteStrings3[i]));

@@ -77,8 +77,8 @@ public class WeaponDataMgr : MonoBehaviour
         var parser = new SecurityParser();
         var path = "data/WeaponProperty";
         parser.LoadXml(Resources.Load(path).ToString());
-        var SecurityElement = parser.ToXml();
-        foreach (SecurityElement se in SecurityElement.Children)
+        var rootElement = parser.ToXml();
+        foreach (SecurityElement se in rootElement.Children)
         {
             var thisWeaponProperty = new WeaponProperty();
             thisWeaponProperty.itemId = int.Parse(se.SearchForTextOfTag("itemId"));

@@ -87,36 +87,36 @@ public class WingDataMgr : MonoBehaviour
         var parser = new SecurityParser();
         var path = "data/WingProperty";
         parser.LoadXml(Resources.Load(path).ToString());
-        var SecurityElement = parser.ToXml();
-        foreach (SecurityElement se in SecurityElement.Children)
+        var rootElement = parser.ToXml();
+        foreach (SecurityElement se in rootElement.Children)
         {
             var thisWingProperty = new WingProperty();
             thisWingProperty.itemId = int.Parse(se.SearchForTextOfTag("itemId"));
             thisWingProperty.wingId = int.Parse(se.SearchForTextOfTag("wingId"));
             thisWingProperty.wingName = se.SearchForTextOfTag("wingName");
-            string _tempPowers = se.SearchForTextOfTag("wingPower");
-            string[] spliteStrings1 = _tempPowers.Split(',');
+            string _tempData = se.SearchForTextOfTag("wingPower");
+            string[] spliteStrings1 = _tempData.Split(',');
             for (int i = 0; i < spliteStrings1.Length; i++)
             {
                 thisWingProperty.wingPower.Add(int.Parse(spliteStrings1[i]));
             }
 
-            _tempPowers = se.SearchForTextOfTag("maxHp");
-            string[] spliteStrings2 = _tempPowers.Split(',');
+            _tempData = se.SearchForTextOfTag("maxHp");
+            string[] spliteStrings2 = _tempData.Split(',');
             for (int i = 0; i < spliteStrings2.Length; i++)
             {
                 thisWingProperty.maxHp.Add(int.Parse(spliteStrings2[i]));
             }
 
-            _tempPowers = se.SearchForTextOfTag("scoreAddition");
-            string[] spliteStrings3 = _tempPowers.Split(',');
+            _tempData = se.SearchForTextOfTag("scoreAddition");
+            string[] spliteStrings3 = _tempData.Split(',');
             for (int i = 0; i < spliteStrings3.Length; i++)
             {
                 thisWingProperty.scoreAddition.Add(float.Parse(spliteStrings3[i]));
             }
 
-            _tempPowers = se.SearchForTextOfTag("coinAddition");
-            string[] spliteStrings4 = _tempPowers.Split(',');
+            _tempData = se.SearchForTextOfTag("coinAddition");
+            string[] spliteStrings4 = _tempData.Split(',');
             for (int i = 0; i < spliteStrings4.Length; i++)
             {
                 thisWingProperty.coinAddition.Add(float.Parse(spliteStrings4[i]));
