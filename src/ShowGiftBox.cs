@@ -44,8 +44,7 @@ public class ShowGiftBox : MonoBehaviour {
                 {
                     // An entry without '_' yields null, and GetGiftAutoShow would throw on that
                     // row.
-                    int[] gItems = GetIntData(gnums[i]);
-                    giftParams[i] = gItems;
+                    giftParams[i] = GetIntData(gnums[i]);
                 }
             }
             else
@@ -72,11 +71,11 @@ public class ShowGiftBox : MonoBehaviour {
         //解析成含有全部参数的int[]
         if (idata.Contains("_"))
         {
-            string[] _timeInterval = idata.Split('_');
-            int[] _listIdata = new int[_timeInterval.Length];
-            for (int i = 0; i < _timeInterval.Length; i++)
+            string[] _giftFields = idata.Split('_');
+            int[] _listIdata = new int[_giftFields.Length];
+            for (int i = 0; i < _giftFields.Length; i++)
             {
-                _listIdata[i] = int.Parse(_timeInterval[i]);
+                _listIdata[i] = int.Parse(_giftFields[i]);
             }
             return _listIdata;
         }
