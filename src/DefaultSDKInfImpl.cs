@@ -78,10 +78,9 @@ public class DefaultSDKInfImpl : LSDKInf
         }
 
         BundleInfo tempBundle = new BundleInfo();
-        string _tempTipInfo = GetPlayerItemInfo(itemId).name + "不足，" + "是否花费" +
-                              "<size=44><color=#ffff00>" + moeny + "</color></size>" +
-                              "元购买 " + count + GetPlayerItemInfo(itemId).name + "？";
-        tempBundle.tipInfo = _tempTipInfo;
+        tempBundle.tipInfo = GetPlayerItemInfo(itemId).name + "不足，" + "是否花费" +
+                             "<size=44><color=#ffff00>" + moeny + "</color></size>" +
+                             "元购买 " + count + GetPlayerItemInfo(itemId).name + "？";
         // The callback rides in the bundle for SecondConfirmPanel to invoke with the user's
         // choice.
         tempBundle.SetAddParam<Action<bool>>(callback);
